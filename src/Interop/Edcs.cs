@@ -11,6 +11,8 @@ namespace Belrilio.Interop;
 /// COM clients reach this class only through its implemented interfaces, since no class interface
 /// is generated.
 /// </summary>
+[ComVisible(true)]
+[Guid("bdea89d0-b46e-4fe3-bbf9-1f8d40c9ac63")]
 [ClassInterface(ClassInterfaceType.None)]
 public class Edcs : InteropBase
 {
