@@ -54,9 +54,9 @@ namespace Belrilio.UI
         private void FocusOrFirstRow(object sender, RoutedEventArgs e)
         {
             attsGrid.Focus();
+            if (attsGrid.Items.Count == 0) return;
             attsGrid.SelectedIndex = 0;
 
-            // Items[0] throws when the names list is empty.
             attsGrid.CurrentCell = new DataGridCellInfo(attsGrid.Items[0], attsGrid.Columns[0]);
         }
 
