@@ -9,12 +9,14 @@ namespace Belrilio.Host;
 /// </summary>
 internal static class Program
 {
+    private const string Usage = "usage: Host edit|rename|pick NAME... | zip ZIPPATH FILE...";
+
     [STAThread]
     private static int Main(string[] args)
     {
         if (args.Length == 0)
         {
-            Console.Error.WriteLine("usage: Host edit|rename|pick NAME... | zip ZIPPATH FILE...");
+            Console.Error.WriteLine(Usage);
             return 2;
         }
 
@@ -47,7 +49,8 @@ internal static class Program
                 status = edcs.ZipFiles(files, files.Length, items[0]);
                 break;
             default:
-                Console.Error.WriteLine($"unknown command: {args[0]}");
+                // Also reached by "zip" without a ZIPPATH, which is no unknown command.
+                Console.Error.WriteLine(Usage);
                 return 2;
         }
 
