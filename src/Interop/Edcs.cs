@@ -67,7 +67,7 @@ public class Edcs : InteropBase
             // FullNameNew.
             Array.ForEach(rows, row => row.Name = compiledRules.Apply(row.Name));
             res = rows.Select(row => new AttEditResEntry {CNameNew = row.FullNameNew, CInd = row.OrigInd}).ToArray();
-            resCount = res?.Length ?? 0;
+            resCount = res.Length;
             return Success;
         }
         catch (Exception ex)

@@ -124,7 +124,7 @@ namespace Belrilio.UI
             if (!string.IsNullOrEmpty(replace.FindWhat) || !string.IsNullOrEmpty(replace.ReplaceWith))
             {
                 var (compiled, compileResult) = ReplaceDefFactory.CreateReplacer(replace);
-                return (compiled, (string.IsNullOrEmpty(compileResult) ? string.Empty : compileResult));
+                return (compiled, compileResult ?? string.Empty);
             }
 
             return (null, string.Empty);

@@ -69,8 +69,7 @@ namespace Belrilio.UI
                 Owner = this
             };
 
-            var bulkDidOk = bulkWindow.ShowDialog();
-            if (!(bulkDidOk ?? false)) return;
+            if (bulkWindow.ShowDialog() != true) return;
 
             if (bulkWindow.GetPlan() != null)
             {
